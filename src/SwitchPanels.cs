@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+
+public class SwitchPanels : MonoBehaviour
+{
+    public GameObject Menu, Panel;
+    void Awake()
+    {
+        Toggle tp = GetComponent<Toggle>();
+        tp.onValueChanged.AddListener(OnToggleClick);
+    }
+
+    /// <summary>
+    /// Menu shows when the toggle is on, Panel when off; exactly one is active.
+    /// </summary>
+    public void OnToggleClick(bool isActive)
+    {
+        Menu.SetActive(isActive);
+        Panel.SetActive(!isActive);
+    }
+}
