@@ -182,6 +182,7 @@ public class MainMenu : MonoBehaviour
     }
     public void play()
     {
+        source.PlayOneShot(click);
     }
 
     /// <summary>

@@ -16,8 +16,8 @@ public class Water : MonoBehaviour
             Growing(other.gameObject);
             // Disabling the collider means each plant is watered only once.
             other.gameObject.GetComponent<BoxCollider>().enabled = false;
-            gm.CheckWatering();
             gm.wpalnts--;
+            gm.CheckWatering();
         }
     }
 
