@@ -133,6 +133,8 @@ public static class Scenes
         lm.Arrow = arrow.GetComponent<LookatTarget>();
         lm.gs = gs;
         lm.level = new LevelManager.levels[2];
+        gmo.GetComponent<AudioSource>().clip = Clip("StageDone");
+        lm.GetComponent<AudioSource>().clip = Clip("TimeWarning");
         ach.file = file;
         ach.gs = gs;
         ach.levelmanager = lm;

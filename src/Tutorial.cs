@@ -46,14 +46,15 @@ public class Tutorial : MonoBehaviour {
     public ZalrefenGS gs;
     int v;
     /// <summary>
-    /// Static, so its value outlives this instance and scene reloads; OnActivateMachine reads it to
-    /// pick the stage (1 plow, 2 seed, 3 water) and ignores any other value.
+    /// Static, raised by MachinePickUp; Start resets it so each tutorial run begins anew.
+    /// OnActivateMachine reads it to pick the stage (1 plow, 2 seed, 3 water) and ignores any other value.
     /// </summary>
     public static int process = 0;
 
 
     void Start()
     {
+        process = 0;
         // On completion, MainMenuArrow is scheduled 1.5 seconds later, so the next line begins
         // after the welcome text finishes typing.
         mainmenu.DOText("Welcome to Plow Farming 2017", 1).SetEase(Ease.Linear).OnComplete(() =>

@@ -331,7 +331,7 @@ namespace UnityEngine
                 if (Call(b, "Start") is IEnumerator e) b.StartCoroutine(e);
             }
             foreach (var b in live.Where(b => b.started && b.isActiveAndEnabled && !b.destroyed)) Call(b, "Update");
-            foreach (var p in invokes.Where(p => p.due <= Time.time && p.frame < Time.frameCount).OrderBy(p => p.due).ToList())
+            foreach (var p in invokes.Where(p => p.due <= Time.time + 1e-4f && p.frame < Time.frameCount).OrderBy(p => p.due).ToList())
             {
                 if (!invokes.Remove(p) || !p.owner) continue;
                 Call(p.owner, p.method);
@@ -419,7 +419,7 @@ namespace UnityEngine
                 if (!c.owner || !c.owner.gameObject.activeInHierarchy) { c.done = true; return; }
                 switch (c.wait)
                 {
-                    case WaitForSeconds _ when Time.time < c.until: return;
+                    case WaitForSeconds _ when Time.time + 1e-4f < c.until: return;
                     case CustomYieldInstruction y when y.keepWaiting: return;
                     case Coroutine o when !o.done: return;
                     case WaitForEndOfFrame _: return;
