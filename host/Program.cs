@@ -62,7 +62,7 @@ public static class Shell
         else Console.WriteLine("unknown command: " + line + " (use click PATH, touch PATH PATH, leave PATH PATH, wait SECONDS, show PATH)");
     }
 
-    static List<GameObject> Find(string path)
+    public static List<GameObject> Find(string path)
     {
         var each = path.EndsWith("/*");
         var names = (each ? path.Substring(0, path.Length - 2) : path).Split('/');

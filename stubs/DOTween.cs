@@ -152,11 +152,7 @@ namespace DG.Tweening
         static float L(float a, float b, float p, bool snap) { return snap ? (float)Math.Round(L(a, b, p)) : L(a, b, p); }
         static Vector3 L(Vector3 a, Vector3 b, float p, bool snap = false) { return new Vector3(L(a.x, b.x, p, snap), L(a.y, b.y, p, snap), L(a.z, b.z, p, snap)); }
 
-        static float Angle(float a, float b, float p)
-        {
-            float d = ((b - a) % 360 + 360) % 360;
-            return p == 1 ? b : a + (d > 180 ? d - 360 : d) * p;
-        }
+        static float Angle(float a, float b, float p) { return p == 1 ? b : a + Mathf.DeltaAngle(a, b) * p; }
 
         static Vector3 Angles(Vector3 a, Vector3 b, float p) { return new Vector3(Angle(a.x, b.x, p), Angle(a.y, b.y, p), Angle(a.z, b.z, p)); }
 

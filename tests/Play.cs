@@ -25,13 +25,7 @@ public abstract class Play : IDisposable
     protected static string Do(params string[] lines) => string.Concat(lines.Select(Shell.Do));
 
     // The object at a path from the scene's root, inactive ones included.
-    protected static GameObject Obj(string path)
-    {
-        var names = path.Split('/');
-        var t = Engine.Roots.First(g => g.name == names[0]).transform;
-        foreach (var n in names.Skip(1)) t = t.Find(n) ?? throw new ArgumentException("no object at " + path);
-        return t.gameObject;
-    }
+    protected static GameObject Obj(string path) => Shell.Find(path).Single();
 
     protected static T Get<T>(string path) => Obj(path).GetComponent<T>();
 

@@ -20,9 +20,7 @@ namespace UnityEngine
     }
 
     public class BoxCollider : Collider
-    {
-        public Vector3 size = Vector3.one;
-    }
+    {    }
 
     public static class Physics
     {
@@ -62,11 +60,9 @@ namespace UnityEngine
             textures = new Dictionary<string, Texture>(source.textures);
             offsets = new Dictionary<string, Vector2>(source.offsets);
         }
-        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
         public void SetTexture(string name, Texture value) => textures[name] = value;
         public Texture GetTexture(string name) => textures.TryGetValue(name, out var t) ? t : null;
         public void SetTextureOffset(string name, Vector2 value) => offsets[name] = value;
-        public Vector2 GetTextureOffset(string name) => offsets.TryGetValue(name, out var v) ? v : Vector2.zero;
     }
 
     public class Renderer : Component
@@ -74,7 +70,6 @@ namespace UnityEngine
         Material _material;
         bool own;
         public bool enabled = true;
-        public Material sharedMaterial { get => _material; set { _material = value; own = false; } }
         public Material material
         {
             get
@@ -119,7 +114,6 @@ namespace UnityEngine
         public float alpha = 1;
         public bool interactable = true;
         public bool blocksRaycasts = true;
-        public bool ignoreParentGroups;
     }
 
     public class ParticleSystem : Component

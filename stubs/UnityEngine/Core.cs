@@ -32,7 +32,6 @@ namespace UnityEngine
             t.rotation = rotation;
             return c;
         }
-        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null);
         public static Object[] FindObjectsOfType(Type type)
         {
             var found = Engine.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(type.IsInstanceOfType).ToArray();
@@ -40,7 +39,6 @@ namespace UnityEngine
             Array.Copy(found, arr, found.Length);
             return (Object[])arr;
         }
-        public static T[] FindObjectsOfType<T>() where T : Object => (T[])FindObjectsOfType(typeof(T));
     }
 
     public class GameObject : Object
@@ -148,7 +146,6 @@ namespace UnityEngine
         public int childCount => children.Count;
         public Transform GetChild(int i) => children[i];
         public Transform Find(string n) => children.FirstOrDefault(c => c.name == n);
-        public int GetSiblingIndex() => _parent == null ? 0 : _parent.children.IndexOf(this);
         public void SetAsLastSibling() { if (_parent != null) { _parent.children.Remove(this); _parent.children.Add(this); } }
         public void SetAsFirstSibling() { if (_parent != null) { _parent.children.Remove(this); _parent.children.Insert(0, this); } }
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
@@ -195,7 +192,6 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 anchoredPosition;
-        public Vector2 sizeDelta;
     }
 
     public class Behaviour : Component
@@ -216,7 +212,6 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Pending { owner = this, method = methodName, due = Time.time + time, frame = Time.frameCount });
         public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
         public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-        public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.owner == this && i.method == methodName);
         public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Engine.Call(this, methodName));
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -226,8 +221,6 @@ namespace UnityEngine
             Engine.Resume(co);
             return co;
         }
-        public void StopAllCoroutines() { foreach (var c in Engine.coroutines.Where(c => c.owner == this)) c.done = true; }
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class YieldInstruction { }
@@ -254,8 +247,6 @@ namespace UnityEngine
     public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field)]
     public class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)]
-    public class SerializeField : Attribute { }
 
     public static class Time
     {
@@ -270,8 +261,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
-        public static void LogError(object message) => Console.WriteLine("Error: " + message);
         public static void LogException(Exception e) => Console.WriteLine("Exception: " + (e is TargetInvocationException t ? t.InnerException : e));
     }
 

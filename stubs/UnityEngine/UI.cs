@@ -64,7 +64,6 @@ namespace UnityEngine.UI
             {
                 var g = t.GetComponent<CanvasGroup>();
                 if (g != null && !g.interactable) return false;
-                if (g != null && g.ignoreParentGroups) break;
             }
             return true;
         }
@@ -90,8 +89,7 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public float minValue, maxValue = 1;
         float _value;
-        public float value { get => _value; set => _value = Mathf.Clamp(value, minValue, maxValue); }
+        public float value { get => _value; set => _value = Mathf.Clamp01(value); }
     }
 }
