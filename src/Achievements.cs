@@ -23,9 +23,11 @@ public class Achievements : MonoBehaviour {
 	}
 
 	public void StartTimerOFWORK(){
-		// The guard stops a second TotalTime chain, which would count each second twice.
+		// The guard and the cancel stop a second TotalTime chain, which would count each second
+		// twice; a stopped chain's last call may still be pending.
 		if (!time) {
 			totaltime = 0;
+			CancelInvoke ("TotalTime");
 			Invoke ("TotalTime", 1f);
 			time = true;
 		}

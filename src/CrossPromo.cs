@@ -160,6 +160,11 @@ public class CrossPromo : MonoBehaviour
     {
         GetComponent<CanvasGroup>().alpha = 0;
         thisCanv.enabled = false;
+        if(wasPaused)
+        {
+            Time.timeScale = 0;
+            wasPaused = false;
+        }
         Debug.Log ("Going to close ads.");
         requestZalrefenAds ();
     }

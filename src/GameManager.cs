@@ -144,9 +144,7 @@ public class GameManager : MonoBehaviour
         // Progress is the finished share of the stage. With 95 quads and 19 left the bar tweens to
         // 1 - 19/95 = 0.8. If tquads is zero the division gives NaN or infinity.
         progress.DOValue(1 - (float)plowingqauds / (float)(tquads), 0.5f);
-        // The label reads progress.value before the half-second DOValue tween has moved it, so the
-        // percentage lags one check behind the bar.
-        progresstext.text = ((int)(progress.value * 100)) + "%";
+        progresstext.text = ((int)((1 - (float)plowingqauds / (float)(tquads)) * 100)) + "%";
         if (plowingqauds <= check)
         {
             // The save key joins the level and village numbers as text, so level 1 in village 2 is
@@ -208,7 +206,7 @@ public class GameManager : MonoBehaviour
     public void CheckSeeding()
     {
         progress.DOValue(1 - (float)plants / (float)(tplants), 0.5f);
-        progresstext.text = ((int)(progress.value * 100)) + "%";
+        progresstext.text = ((int)((1 - (float)plants / (float)(tplants)) * 100)) + "%";
         if (plants <= check)
         {
             file.Save(levelmanager.curLevel + string.Empty + levelmanager.village, 2);
@@ -261,7 +259,7 @@ public class GameManager : MonoBehaviour
     public void CheckWatering()
     {
         progress.DOValue(1 - (float)wpalnts / (float)(tplants), 0.5f);
-        progresstext.text = ((int)(progress.value * 100)) + "%";
+        progresstext.text = ((int)((1 - (float)wpalnts / (float)(tplants)) * 100)) + "%";
         // This threshold is a fixed 1, not the ten percent used for ploughing and seeding.
         if (wpalnts <= 1)
         {
@@ -324,7 +322,7 @@ public class GameManager : MonoBehaviour
     public void ChkHarvesting()
     {
         progress.DOValue(1 - (float)cplants / (float)(tcplants), 0.5f);
-        progresstext.text = ((int)(progress.value * 100)) + "%";
+        progresstext.text = ((int)((1 - (float)cplants / (float)(tcplants)) * 100)) + "%";
         if (cplants <= 0)
         {
             

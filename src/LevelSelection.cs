@@ -385,13 +385,13 @@ public class LevelSelection : MonoBehaviour {
     public void Back()
     {
 		back.interactable = false;
-		fields[0].GetComponent<RectTransform>().DOAnchorPos(new Vector2(-2000, 160), 0.5f);
+		fields[0].GetComponent<RectTransform>().DOAnchorPos(new Vector2(-2000, 180), 0.5f);
 		fields[1].GetComponent<RectTransform>().DOAnchorPos(new Vector2(-2000, -145), 0.5f).SetDelay(0.15f);
-		fields[2].GetComponent<RectTransform>().DOAnchorPos(new Vector2(2000, 160), 0.5f).SetDelay(0.25f);
+		fields[2].GetComponent<RectTransform>().DOAnchorPos(new Vector2(2000, 180), 0.5f).SetDelay(0.25f);
 		fields[3].GetComponent<RectTransform>().DOAnchorPos(new Vector2(2000, -145), 0.5f).SetDelay(0.35f);
-		fields[4].GetComponent<RectTransform>().DOAnchorPos(new Vector2(-2000, 160), 0.5f);
+		fields[4].GetComponent<RectTransform>().DOAnchorPos(new Vector2(-2000, 180), 0.5f);
 		fields[5].GetComponent<RectTransform>().DOAnchorPos(new Vector2(-2000, -145), 0.5f).SetDelay(0.15f);
-		fields[6].GetComponent<RectTransform>().DOAnchorPos(new Vector2(2000, 160), 0.5f).SetDelay(0.25f);
+		fields[6].GetComponent<RectTransform>().DOAnchorPos(new Vector2(2000, 180), 0.5f).SetDelay(0.25f);
 		fields[7].GetComponent<RectTransform>().DOAnchorPos(new Vector2(2000, -145), 0.5f).SetDelay(0.35f);
         // Calls backToVillage after 0.5 s, the length of the field slide-out tweens, so the panel
         // closes only once the fields have left. The back button stays disabled until

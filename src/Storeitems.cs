@@ -19,7 +19,7 @@ public class Storeitems : MonoBehaviour
         // restarts.
         if (!ES2.Exists(tag, settings))
         {
-            ES2.Save(quantity, tag);
+            ES2.Save(quantity, tag, settings);
         }
     }
 
@@ -35,7 +35,7 @@ public class Storeitems : MonoBehaviour
     public void Save(string item, int itemquantity)
     {
         var tag = "storeitems.txt?tag=" + item;
-        ES2.Save(itemquantity, tag);
+        ES2.Save(itemquantity, tag, settings);
     }
 
     public bool LoadBool(string item)
@@ -46,13 +46,13 @@ public class Storeitems : MonoBehaviour
     public void SaveBool(string item, bool state)
     {
         var tag = "storeitems.txt?tag=" + item;
-        ES2.Save(state, tag);
+        ES2.Save(state, tag, settings);
     }
 
     public void SaveString(string item, string st)
     {
         var tag = "storeitems.txt?tag=" + item;
-        ES2.Save(st, tag);
+        ES2.Save(st, tag, settings);
     }
 
     public string LoadString(string item)

@@ -90,7 +90,7 @@ public class LevelTests : Play
         Assert.Equal(0.0625f, Get<Slider>(H + "Progress").value, 3);
         Assert.Equal(0, Saved("01"));
         Assert.Contains("13 of 16 pairs met", Do("touch Village2/Tractor/Body/Plough/Blade Village2/Field0/*", "wait 1"));
-        Assert.Equal("6%", Get<Text>(H + "Progress/Text").text);
+        Assert.Equal("87%", Get<Text>(H + "Progress/Text").text);
         Assert.Equal(0.875f, Get<Slider>(H + "Progress").value, 3);
         Assert.Equal(1, Saved("01"));
         Assert.Equal(0, Saved("00"));
@@ -182,6 +182,19 @@ public class LevelTests : Play
     }
 
     [Fact]
+    public void TheFieldTimerStartedAgainRightAfterAStopCountsEachSecondOnce()
+    {
+        Open(1);
+        Field(0);
+        var a = Get<Achievements>("GameManager");
+        Do("wait 0.5");
+        a.StopTime();
+        a.StartTimerOFWORK();
+        Do("wait 2.8");
+        Assert.Equal(2, a.getTotalTime());
+    }
+
+    [Fact]
     public void ParkingCompletesTheLevelStopsTheClockShowsThePromoAndEveryThirdCompletionTheRatePopup()
     {
         Open(1);
@@ -265,6 +278,10 @@ public class LevelTests : Play
         Assert.True(Obj("Canvas/Pause").activeSelf);
         Assert.Equal(2160, Y("Canvas/HUD"));
         Assert.Equal(-2160, Y("Canvas/Controls"));
+        ZalrefenSdk.Instance.ShowSequence(0);
+        Assert.Equal(1, Time.timeScale);
+        Do("click PromoCanvas/CrossPromo/_btn _close");
+        Assert.Equal(0, Time.timeScale);
         Do("click Canvas/Pause/Continue", "wait 1.1");
         Assert.NotEqual(shown, Clock);
         Assert.Equal(1, Time.timeScale);
