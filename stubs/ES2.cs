@@ -1,9 +1,7 @@
-// Stand-in for Easy Save 2: with PlayerPrefs settings a value is kept in PlayerPrefs under the whole path; with
-// none, in the default location, a file of "tag=value" lines named by the path. Exists and Load read PlayerPrefs, where
-// every caller points them. Spreadsheets are written as CSV files.
+// Stand-in for Easy Save 2: values are kept in PlayerPrefs under the whole path, the location that every caller's
+// settings give; spreadsheets are written as CSV files.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -12,7 +10,7 @@ public class ES2Settings
 {
     public enum SaveLocation { File, PlayerPrefs }
 
-    public SaveLocation saveLocation = SaveLocation.File;
+    public SaveLocation saveLocation;
 }
 
 public static class ES2
@@ -22,24 +20,9 @@ public static class ES2
         return PlayerPrefs.HasKey(tag);
     }
 
-    public static void Save<T>(T value, string tag)
-    {
-        Save(value, tag, new ES2Settings());
-    }
-
     public static void Save<T>(T value, string tag, ES2Settings settings)
     {
-        if (settings.saveLocation == ES2Settings.SaveLocation.File)
-        {
-            var parts = tag.Split(new[] { "?tag=" }, 2, StringSplitOptions.None);
-            var file = Path.Combine(Application.persistentDataPath, parts[0]);
-            var lines = File.Exists(file) ? File.ReadAllLines(file).ToList() : new List<string>();
-            lines.RemoveAll(l => l.StartsWith(parts.Last() + "="));
-            lines.Add(parts.Last() + "=" + Convert.ToString(value, CultureInfo.InvariantCulture));
-            Directory.CreateDirectory(Application.persistentDataPath);
-            File.WriteAllLines(file, lines);
-        }
-        else if (value is int i) PlayerPrefs.SetInt(tag, i);
+        if (value is int i) PlayerPrefs.SetInt(tag, i);
         else if (value is bool b) PlayerPrefs.SetInt(tag, b ? 1 : 0);
         else if (value is float f) PlayerPrefs.SetFloat(tag, f);
         else PlayerPrefs.SetString(tag, Convert.ToString(value));
