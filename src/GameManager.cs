@@ -143,8 +143,9 @@ public class GameManager : MonoBehaviour
     {
         // Progress is the finished share of the stage. With 95 quads and 19 left the bar tweens to
         // 1 - 19/95 = 0.8. If tquads is zero the division gives NaN or infinity.
-        progress.DOValue(1 - (float)plowingqauds / (float)(tquads), 0.5f);
-        progresstext.text = ((int)((1 - (float)plowingqauds / (float)(tquads)) * 100)) + "%";
+        var done = 1 - (float)plowingqauds / (float)(tquads);
+        progress.DOValue(done, 0.5f);
+        progresstext.text = ((int)(done * 100)) + "%";
         if (plowingqauds <= check)
         {
             // The save key joins the level and village numbers as text, so level 1 in village 2 is
@@ -205,8 +206,9 @@ public class GameManager : MonoBehaviour
     public int plants;
     public void CheckSeeding()
     {
-        progress.DOValue(1 - (float)plants / (float)(tplants), 0.5f);
-        progresstext.text = ((int)((1 - (float)plants / (float)(tplants)) * 100)) + "%";
+        var done = 1 - (float)plants / (float)(tplants);
+        progress.DOValue(done, 0.5f);
+        progresstext.text = ((int)(done * 100)) + "%";
         if (plants <= check)
         {
             file.Save(levelmanager.curLevel + string.Empty + levelmanager.village, 2);
@@ -258,8 +260,9 @@ public class GameManager : MonoBehaviour
     public int wpalnts;
     public void CheckWatering()
     {
-        progress.DOValue(1 - (float)wpalnts / (float)(tplants), 0.5f);
-        progresstext.text = ((int)((1 - (float)wpalnts / (float)(tplants)) * 100)) + "%";
+        var done = 1 - (float)wpalnts / (float)(tplants);
+        progress.DOValue(done, 0.5f);
+        progresstext.text = ((int)(done * 100)) + "%";
         // This threshold is a fixed 1, not the ten percent used for ploughing and seeding.
         if (wpalnts <= 1)
         {
@@ -321,8 +324,9 @@ public class GameManager : MonoBehaviour
     private int tcplants;
     public void ChkHarvesting()
     {
-        progress.DOValue(1 - (float)cplants / (float)(tcplants), 0.5f);
-        progresstext.text = ((int)((1 - (float)cplants / (float)(tcplants)) * 100)) + "%";
+        var done = 1 - (float)cplants / (float)(tcplants);
+        progress.DOValue(done, 0.5f);
+        progresstext.text = ((int)(done * 100)) + "%";
         if (cplants <= 0)
         {
             
