@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.Cameras;
 using Xunit;
 
-// Issue 5: a level from start to finish, played through host/'s commands.
+// A level from start to finish, played through host/'s commands.
 public class LevelTests : Play
 {
     const string L = "Canvas/LevelSelection/", H = "Canvas/HUD/", T = "Village1/Tractor/Body";

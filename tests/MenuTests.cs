@@ -1,4 +1,4 @@
-// Issue 4: the main menu, the level selection and the Google Play panel, played from the start.
+// The main menu, the level selection and the Google Play panel, played from the start.
 using System.Linq;
 using GooglePlayGames;
 using UnityEngine;

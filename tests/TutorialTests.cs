@@ -1,4 +1,4 @@
-// Issue 6: the tutorial, the cross promo, store items, SwitchPanels, ZalrefenAutoType and LevelManager.Allfields.
+// The tutorial, the cross promo, store items, SwitchPanels, ZalrefenAutoType and LevelManager.Allfields.
 using System.IO;
 using System.Linq;
 using GooglePlayGames;
