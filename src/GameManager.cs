@@ -143,7 +143,7 @@ public class GameManager : MonoBehaviour
     {
         // Progress is the finished share of the stage. With 95 quads and 19 left the bar tweens to
         // 1 - 19/95 = 0.8. If tquads is zero the division gives NaN or infinity.
-        var done = 1 - (float)plowingqauds / (float)(tquads);
+        var done = 1 - plowingqauds / tquads;
         progress.DOValue(done, 0.5f);
         progresstext.text = ((int)(done * 100)) + "%";
         if (plowingqauds <= check)
@@ -206,7 +206,7 @@ public class GameManager : MonoBehaviour
     public int plants;
     public void CheckSeeding()
     {
-        var done = 1 - (float)plants / (float)(tplants);
+        var done = 1 - (float)plants / tplants;
         progress.DOValue(done, 0.5f);
         progresstext.text = ((int)(done * 100)) + "%";
         if (plants <= check)
@@ -260,7 +260,7 @@ public class GameManager : MonoBehaviour
     public int wpalnts;
     public void CheckWatering()
     {
-        var done = 1 - (float)wpalnts / (float)(tplants);
+        var done = 1 - (float)wpalnts / tplants;
         progress.DOValue(done, 0.5f);
         progresstext.text = ((int)(done * 100)) + "%";
         // This threshold is a fixed 1, not the ten percent used for ploughing and seeding.
@@ -324,7 +324,7 @@ public class GameManager : MonoBehaviour
     private int tcplants;
     public void ChkHarvesting()
     {
-        var done = 1 - (float)cplants / (float)(tcplants);
+        var done = 1 - (float)cplants / tcplants;
         progress.DOValue(done, 0.5f);
         progresstext.text = ((int)(done * 100)) + "%";
         if (cplants <= 0)

@@ -29,7 +29,7 @@ public class Harvester : MonoBehaviour
             other.GetComponent<BoxCollider>().enabled = false;
             gm.cplants--;
             particle =
-                Instantiate(particles, other.gameObject.transform.position, Quaternion.identity) as GameObject;
+                Instantiate(particles, other.gameObject.transform.position, Quaternion.identity);
 
             // The crop type comes from the Harvesting component on the crop's parent field.
             var name = other.gameObject.transform.parent.GetComponent<Harvesting>().crop.Name;

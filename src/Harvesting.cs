@@ -51,7 +51,7 @@ public class Harvesting : MonoBehaviour
         for (x = 0.45f; x >= -0.5f; x -= 0.15f)
         for (z = 0.45f; z >= -0.5f; z -= 0.15f)
         {
-            var obj = Instantiate(plant, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+            var obj = Instantiate(plant, new Vector3(0, 0, 0), Quaternion.identity);
             obj.gameObject.tag = "Harvest";
             obj.transform.parent = CropsParent.transform;
             obj.transform.localScale = size;
@@ -95,8 +95,7 @@ public class Harvesting : MonoBehaviour
         {
             var obj =
                 Instantiate(plant.transform.parent.GetComponent<Harvesting>().crop.ripe, new Vector3(0, 0, 0),
-                    Quaternion.identity) as
-                    GameObject;
+                    Quaternion.identity);
             obj.gameObject.tag = "Harvest";
             obj.transform.parent = plant.transform.parent;
             obj.transform.localScale = plant.transform.parent.GetComponent<Harvesting>().finalsize;

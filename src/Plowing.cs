@@ -33,7 +33,7 @@ public class Plowing : MonoBehaviour
         for (var z = POYS; z <= POSYE; z += size.y)
         {
             var plowingquad =
-                Instantiate(PlowingQuad, new Vector3(x, z, -0.001f), Quaternion.identity) as GameObject;
+                Instantiate(PlowingQuad, new Vector3(x, z, -0.001f), Quaternion.identity);
             plowingquad.gameObject.tag = "Plow";
             plowingquad.transform.parent = transform;
             plowingquad.transform.localScale = size;

@@ -32,8 +32,7 @@ public class Water : MonoBehaviour
         {
             var obj =
                 Instantiate(plant.transform.parent.GetComponent<Harvesting>().crop.ripe, new Vector3(0, 0, 0),
-                    Quaternion.identity) as
-                    GameObject;
+                    Quaternion.identity);
             obj.gameObject.tag = "Harvest";
             obj.transform.parent = plant.transform.parent;
             obj.transform.localScale = plant.transform.parent.GetComponent<Harvesting>().finalsize;

@@ -18,7 +18,7 @@ public class ZalrefenGS : MonoBehaviour {
 
 	// unlock achievement (generic)
 	public void UnlockAchievement (string gpgsids)  {
-		Social.ReportProgress (gpgsids, (double) 100, (bool success) => {
+		Social.ReportProgress (gpgsids, 100, (bool success) => {
 			if (success) {
 				Debug.Log ("Unlocking : " + success);
 			} else {

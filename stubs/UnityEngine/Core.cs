@@ -23,14 +23,13 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Destroy(obj, 0);
         public static void Destroy(Object obj, float t) { if (obj) Engine.destroyQueue.Add((obj, Time.time + t)); }
-        public static Object Instantiate(Object original) => Engine.Clone(original, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             var c = Engine.Clone(original, null);
             var t = c is GameObject g ? g.transform : ((Component)c).transform;
             t.position = position;
             t.rotation = rotation;
-            return c;
+            return (T)c;
         }
         public static Object[] FindObjectsOfType(Type type)
         {
