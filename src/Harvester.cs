@@ -32,8 +32,7 @@ public class Harvester : MonoBehaviour
                 Instantiate(particles, other.gameObject.transform.position, Quaternion.identity);
 
             // The crop type comes from the Harvesting component on the crop's parent field.
-            var name = other.gameObject.transform.parent.GetComponent<Harvesting>().crop.Name;
-            switch (name)
+            switch (other.gameObject.transform.parent.GetComponent<Harvesting>().crop.Name)
             {
                 // Wheat keeps the particle prefab's own start colour.
                 case "Wheat":

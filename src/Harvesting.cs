@@ -101,7 +101,7 @@ public class Harvesting : MonoBehaviour
             obj.transform.localScale = plant.transform.parent.GetComponent<Harvesting>().finalsize;
             obj.transform.localEulerAngles = plant.transform.localEulerAngles;
             obj.transform.localPosition = plant.transform.localPosition;
-            for (int loopTo = cropsleft, i = 0; i <= loopTo; i++)
+            for (var i = 0; i <= cropsleft; i++)
                 if (plant.gameObject == crops[i])
                 {
                     crops[i] = obj;

@@ -138,8 +138,7 @@ public class LevelManager : MonoBehaviour
             // "1:5", which becomes "1:05". This assumes a one-digit minute.
             if (t.Seconds < 10)
             {
-                var s = time.text.ToString();
-                time.text = s.Insert(2, "0");
+                time.text = time.text.Insert(2, "0");
             }
         }
         else
@@ -148,8 +147,7 @@ public class LevelManager : MonoBehaviour
                 t.Seconds);
             if (t.Seconds < 10)
             {
-                var s = time.text.ToString();
-                time.text = s.Insert(0, "0");
+                time.text = time.text.Insert(0, "0");
             }
         }
 

@@ -34,8 +34,7 @@ public class Storeitems : MonoBehaviour
 
     public void Save(string item, int itemquantity)
     {
-        var tag = "storeitems.txt?tag=" + item;
-        ES2.Save(itemquantity, tag, settings);
+        ES2.Save(itemquantity, "storeitems.txt?tag=" + item, settings);
     }
 
     public bool LoadBool(string item)
@@ -45,14 +44,12 @@ public class Storeitems : MonoBehaviour
 
     public void SaveBool(string item, bool state)
     {
-        var tag = "storeitems.txt?tag=" + item;
-        ES2.Save(state, tag, settings);
+        ES2.Save(state, "storeitems.txt?tag=" + item, settings);
     }
 
     public void SaveString(string item, string st)
     {
-        var tag = "storeitems.txt?tag=" + item;
-        ES2.Save(st, tag, settings);
+        ES2.Save(st, "storeitems.txt?tag=" + item, settings);
     }
 
     public string LoadString(string item)

@@ -7,8 +7,7 @@ public class SwitchPanels : MonoBehaviour
     public GameObject Menu, Panel;
     void Awake()
     {
-        Toggle tp = GetComponent<Toggle>();
-        tp.onValueChanged.AddListener(OnToggleClick);
+        GetComponent<Toggle>().onValueChanged.AddListener(OnToggleClick);
     }
 
     /// <summary>

@@ -42,7 +42,7 @@ public class Water : MonoBehaviour
             // parent.
             var abc = gm.plowing.GetComponent<Harvesting>();
 
-            for (int loopTo = abc.cropsleft, i = 0; i <= loopTo; i++)
+            for (var i = 0; i <= abc.cropsleft; i++)
             {
                 if (plant.gameObject == abc.crops[i])
                 {
