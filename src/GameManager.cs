@@ -78,22 +78,22 @@ public class GameManager : MonoBehaviour
     }
 
     public float check, tquads;
-    [HeaderAttribute("UI Related")]
+    [Header("UI Related")]
     //Pause Panel
     public GameObject pause;
-    [HeaderAttribute("UI Related")]
+    [Header("UI Related")]
     //Level Complete Panel
     public GameObject levelcomplete;
-    [HeaderAttribute("UI Related")]
+    [Header("UI Related")]
     //Game Over Panel
     public GameObject gameover;
-    [HeaderAttribute("UI Related")]
+    [Header("UI Related")]
     //MainMenu Panel
     public GameObject mainmenu;
-    [HeaderAttribute("UI Related")]
+    [Header("UI Related")]
     //Loading Panel
     public GameObject loading;
-    [HeaderAttribute("UI Related")]
+    [Header("UI Related")]
     //Rate supper tractor
     public GameObject btnRatePop;
 
