@@ -51,7 +51,7 @@ public class Harvesting : MonoBehaviour
         for (x = 0.45f; x >= -0.5f; x -= 0.15f)
         for (z = 0.45f; z >= -0.5f; z -= 0.15f)
         {
-            var obj = Instantiate(plant, new Vector3(0, 0, 0), Quaternion.identity);
+            var obj = Instantiate(plant, Vector3.zero, Quaternion.identity);
             obj.gameObject.tag = "Harvest";
             obj.transform.parent = CropsParent.transform;
             obj.transform.localScale = size;
@@ -94,7 +94,7 @@ public class Harvesting : MonoBehaviour
         plant.transform.DOScale(plant.transform.parent.GetComponent<Harvesting>().finalsize, growtime).OnComplete(() =>
         {
             var obj =
-                Instantiate(plant.transform.parent.GetComponent<Harvesting>().crop.ripe, new Vector3(0, 0, 0),
+                Instantiate(plant.transform.parent.GetComponent<Harvesting>().crop.ripe, Vector3.zero,
                     Quaternion.identity);
             obj.gameObject.tag = "Harvest";
             obj.transform.parent = plant.transform.parent;

@@ -31,7 +31,7 @@ public class Water : MonoBehaviour
         plant.transform.DOScale(plant.transform.parent.GetComponent<Harvesting>().finalsize, growtime).OnComplete(() =>
         {
             var obj =
-                Instantiate(plant.transform.parent.GetComponent<Harvesting>().crop.ripe, new Vector3(0, 0, 0),
+                Instantiate(plant.transform.parent.GetComponent<Harvesting>().crop.ripe, Vector3.zero,
                     Quaternion.identity);
             obj.gameObject.tag = "Harvest";
             obj.transform.parent = plant.transform.parent;
@@ -40,15 +40,15 @@ public class Water : MonoBehaviour
             obj.transform.localPosition = plant.transform.localPosition;
             // The array searched belongs to the field in gm.plowing, not to the plant's own
             // parent.
-            var abc = gm.plowing.GetComponent<Harvesting>();
+            var harvesting = gm.plowing.GetComponent<Harvesting>();
 
-            for (var i = 0; i <= abc.cropsleft; i++)
+            for (var i = 0; i <= harvesting.cropsleft; i++)
             {
-                if (plant.gameObject == abc.crops[i])
+                if (plant.gameObject == harvesting.crops[i])
                 {
                     // The slot is pointed at the new object, so later DeletePlants reaches the
                     // ripe crop.
-                    abc.crops[i] = obj;
+                    harvesting.crops[i] = obj;
                     Destroy(plant);
                 }
             }
